@@ -51,9 +51,10 @@ public class ElephantController : MonoBehaviour
 			}
 
 		// This applies in every state, not only during a charge. It drains 4.8 per second, about
-		// 0.08 per frame at 60 fps. Each in-range frame starts another 2 s Attack display.
+		// 0.08 per frame at 60 fps. Each in-range frame restarts the 2 s Attack display.
 		if (Vector3.Distance (transform.position, player.transform.position) <= 20f) {
-			StartCoroutine (Attack ());
+			StopCoroutine ("Attack");
+			StartCoroutine ("Attack");
 			MainGameInfo.playTime -= 4.8f * Time.deltaTime;
 		}
 			

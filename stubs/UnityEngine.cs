@@ -10,7 +10,7 @@ namespace UnityEngine
 	public static class Engine
 	{
 		internal static readonly List<GameObject> objects = new();
-		static readonly List<(MonoBehaviour owner, IEnumerator routine, float resume)> waiting = new();
+		static readonly List<(MonoBehaviour owner, IEnumerator routine, string name, float resume)> waiting = new();
 
 		public static void Reset()
 		{
@@ -33,17 +33,19 @@ namespace UnityEngine
 			}
 			foreach (var w in waiting.Where(w => w.resume <= Time.time).ToList()) {
 				waiting.Remove(w);
-				Step(w.owner, w.routine);
+				Step(w.owner, w.routine, w.name);
 			}
 		}
 
-		internal static void Step(MonoBehaviour owner, IEnumerator routine)
+		internal static void Step(MonoBehaviour owner, IEnumerator routine, string name)
 		{
 			if (owner.gameObject.activeSelf && routine.MoveNext())
-				waiting.Add((owner, routine, Time.time + (routine.Current is WaitForSeconds w ? w.seconds : 0)));
+				waiting.Add((owner, routine, name, Time.time + (routine.Current is WaitForSeconds w ? w.seconds : 0)));
 		}
 
-		static void Call(MonoBehaviour script, string name) =>
+		internal static void Stop(MonoBehaviour owner, string name) => waiting.RemoveAll(w => w.owner == owner && w.name == name);
+
+		internal static object Call(MonoBehaviour script, string name) =>
 			script.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.Invoke(script, null);
 	}
 
@@ -114,7 +116,9 @@ namespace UnityEngine
 		public bool enabled = true;
 		internal bool started;
 
-		public void StartCoroutine(IEnumerator routine) => Engine.Step(this, routine);
+		public void StartCoroutine(IEnumerator routine) => Engine.Step(this, routine, null);
+		public void StartCoroutine(string methodName) => Engine.Step(this, (IEnumerator)Engine.Call(this, methodName), methodName);
+		public void StopCoroutine(string methodName) => Engine.Stop(this, methodName);
 	}
 
 	public class AnimationState { public float speed = 1f; }
