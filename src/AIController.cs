@@ -63,7 +63,7 @@ public class AIController : MonoBehaviour
 	IEnumerator Eat()
 	{
 		yield return new WaitForSeconds (5f);
-		agent.speed = 5;
+		if (!isDead) agent.speed = 5;
 	}
 
 	public void OnAttackTarget(){
