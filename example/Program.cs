@@ -60,6 +60,7 @@ Step("player away, 1.5 s", 1.5f, elephant);
 Step("player away, 2.1 s", 0.6f, elephant);
 
 player.GetComponent<PlayerAction>().target = grazer.gameObject;
+grazer.SetAcitveRadar(true);
 for (int i = 0; i < 4; i++) {
 	grazer.MinusHealth();
 	Step("hit", 0, grazer);
