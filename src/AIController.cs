@@ -55,7 +55,7 @@ public class AIController : MonoBehaviour
 		}
 
 		// OnDead restores health to 60 only after its 1 s label display.
-		if (health <= 0) {
+		if (health <= 0 && !isDead) {
 			StartCoroutine (OnDead ());
 		}
 	}
@@ -93,13 +93,13 @@ public class AIController : MonoBehaviour
 
 	IEnumerator OnDead()
 	{
+		isDead = true;
 		sign.SetActive (false);
 		plusLabel.text = "+15'S";
 		plusLabel.gameObject.SetActive (true);
 		yield return new WaitForSeconds (1f);
 		plusLabel.gameObject.SetActive (false);
-		isDead = true;
-		MainGameInfo.playTime += 15 * Time.deltaTime;
+		MainGameInfo.playTime += 15;
 		health = 60f;
 
 		GameObject.Find("Player").GetComponent<PlayerAction>().target = null;

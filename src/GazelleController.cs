@@ -55,7 +55,7 @@ public class GazelleController : MonoBehaviour
 			}
 		
 		// OnDead restores health to 40 only after its 1 s label display.
-		if (health <= 0) {
+		if (health <= 0 && !isDead) {
 			StartCoroutine (OnDead ());
 		}
 	}
@@ -93,13 +93,13 @@ public class GazelleController : MonoBehaviour
 
 	IEnumerator OnDead()
 	{
+		isDead = true;
 		sign.SetActive (false);
 		plusLabel.text = "+10'S";
 		plusLabel.gameObject.SetActive (true);
 		yield return new WaitForSeconds (1f);
 		plusLabel.gameObject.SetActive (false);
-		isDead = true;
-		MainGameInfo.playTime += 10 * Time.deltaTime;
+		MainGameInfo.playTime += 10;
 		health = 40f;
 
 		GameObject.Find("Player").GetComponent<PlayerAction>().target = null;

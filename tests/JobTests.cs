@@ -106,7 +106,7 @@ public class JobTests
 		Assert.Equal("+15'S +10'S", grazer.plusLabel.text + " " + gazelle.plusLabel.text);
 		Run(1.6f);
 		Assert.False(grazer.plusLabel.gameObject.activeSelf);
-		Assert.InRange(MainGameInfo.playTime, 24, 27);
+		Assert.Equal(25, MainGameInfo.playTime);
 		Assert.Null(player.GetComponent<PlayerAction>().target);
 		Assert.Empty(player.GetComponent<AnimalLevel>().canTargetObjs);
 		Assert.False(grazer.GetComponent<AnimalLevel>().enabled);
