@@ -107,8 +107,7 @@ public class AIController : MonoBehaviour
 		transform.GetComponent<AnimalLevel>().enabled = false;
 
 		// The count is taken once, and then the player's list is emptied from the front.
-		int cnt = 0;
-		cnt = GameObject.Find ("Player").GetComponent<AnimalLevel> ().canTargetObjs.Count;
+		int cnt = GameObject.Find ("Player").GetComponent<AnimalLevel> ().canTargetObjs.Count;
 
 		if(cnt != 0)
 		{

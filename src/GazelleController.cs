@@ -107,8 +107,7 @@ public class GazelleController : MonoBehaviour
 		transform.GetComponent<AnimalLevel>().enabled = false;
 
 		// Empties the player's target list from the front, using the count taken before the loop.
-		int cnt = 0;
-		cnt = GameObject.Find ("Player").GetComponent<AnimalLevel> ().canTargetObjs.Count;
+		int cnt = GameObject.Find ("Player").GetComponent<AnimalLevel> ().canTargetObjs.Count;
 
 		if(cnt != 0)
 		{
